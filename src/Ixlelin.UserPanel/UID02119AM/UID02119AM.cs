@@ -572,6 +572,7 @@ namespace Ixlelin.UserPanel
 			objRetrieveEntity = new CriteriaRetrieve(typeof(BPNRTBMEntity));
 			objCondition = objRetrieveEntity.NewCondition();
 			objCondition.Equals("BPN_CODE", _Entity.BPN_CODE); 
+            _DataPermission.TABLE_NAME = "BPNRTBM";
             _DataPermission.UpdateCondition(objCondition);
 			EntityObject objEntityObject = Trans.RetrieveEntity(objRetrieveEntity);
 
@@ -681,7 +682,7 @@ namespace Ixlelin.UserPanel
 
         private static bool IsLookupColumn(string column)
         {
-            string name = column.Trim();
+            string name = column.Trim().Substring(column.Trim().IndexOf('.') + 1);
             return typeof(BPNRTBMEntity).GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase) != null;
         }
 		

@@ -1,0 +1,21 @@
+using System;
+
+using Dot.StreamObject;
+
+namespace Ixlelin.Entity
+{
+	/// <summary>
+	/// Delivery term (DELYTBM)
+	/// </summary>
+	public class DELYTBMEntity : EntityObject
+	{
+		private string _DELY_CODE = "";
+
+		[AttributeMapping(TableName = "DELYTBM", ColumnName = "DELY_CODE")]
+		public string DELY_CODE
+		{
+			get { return _DELY_CODE; }
+			set { _DELY_CODE = value; }
+		}
+	}
+}
