@@ -31,6 +31,7 @@ namespace UID02119A.Tests
 			AppDomain.CurrentDomain.SetData("DataDirectory", cDir);
 			_Db = cDir + "ixlelin.db";
 			Sql(File.ReadAllText(Web + "App_Data/ixlelin.sql"));
+			HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null));
 		}
 
 		/// <summary>Runs the SQL; the first value it reads</summary>
