@@ -103,7 +103,7 @@ namespace UID02119A.Tests
 			for (int i = 10; i < 30; i++) s.Sql("INSERT INTO BPNRTBM (BPN_CODE, ABBR_NAME, BPN_NAME01) VALUES ('C00" + i + "', 'X', 'X')");
 			string page = s.Open("ZZLiveBlock=DEMO");
 			Assert.Equal(15, Screen.Grid(page).Length);
-			Assert.Contains("onclick=\"ZZPage('Wxf',2)\"", page);
+			Assert.Contains("href=\"javascript:ZZPage('Wxf',2)\"", page);
 			page = s.Post(page, "Wxf_PAGE=2", "ZZEventArgs=RETRIEVE;ACTIVETAB", "ZZEventStatus=VIEW");
 			Assert.Equal("B0001", Code(page));
 			Assert.Equal(Enumerable.Range(20, 10).Select(i => "C00" + i), Screen.Grid(page));

@@ -93,7 +93,7 @@ namespace Ixlelin.Framework.UI
 			}
 			w.Write("</table>");
 			for (int i = 1; bActive && iPages > 1 && i <= iPages; i++)
-				w.Write(i == iPage ? "<b>{1}</b> " : "<a href=\"#\" onclick=\"ZZPage('{0}',{1})\">{1}</a> ", Name, i);
+				w.Write(i == iPage ? "<b>{1}</b> " : "<a href=\"javascript:ZZPage('{0}',{1})\">{1}</a> ", Name, i);
 		}
 	}
 }
