@@ -334,8 +334,8 @@ namespace Dot.StreamObject
 	/// <summary>Rows of a query by column name, each with its PK_DATA</summary>
 	public class Wxf
 	{
-		internal List<AttributeMapping> Columns = new List<AttributeMapping>();
-		internal List<VContexts> Rows = new List<VContexts>();
+		public List<AttributeMapping> Columns = new List<AttributeMapping>();
+		public List<VContexts> Rows = new List<VContexts>();
 		private VContexts _Row = new VContexts();
 
 		public void XDeclareStart()
