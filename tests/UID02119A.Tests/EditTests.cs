@@ -1,3 +1,8 @@
+using System.Linq;
+using Dot.StreamObject;
+using Ixlelin.Framework.Business;
+using Ixlelin.Framework.Util;
+using Ixlelin.UserPanel;
 using Xunit;
 
 namespace UID02119A.Tests
@@ -96,6 +101,16 @@ namespace UID02119A.Tests
 			Assert.Equal(new[] { "Partner code: not found" }, Screen.Messages(page));
 			page = s.Post(page, "Txt_BPNRTBM_BPN_CODE=B0004", "ZZEventArgs=DELETE", "ZZEventStatus=VIEW");
 			Assert.Equal(new[] { "Partner code: not found" }, Screen.Messages(page));
+
+			StreamContext objTrans = new StreamContext(ZZGeneral.DbName());
+			UID02119AM objModel = new UID02119AM();
+			objModel.Trans = objTrans;
+			objModel.ZZLOGON_ID = "NORTH";
+			objModel.Initialize();
+			objModel.Verify(new UID02119AE { REGN_CODE = "EURO" });
+			Assert.Equal("Unproven", objModel.Retrieves(new XEventArgs(), new UID02119AE { BPN_CODE = "B0003" }).DATA_STATUS_CODE);
+			objModel.Verify(new UID02119AE { REGN_CODE = "EURO" });
+			Assert.Equal("DataNotFd", objModel.Delete(new UID02119AE { BPN_CODE = "B0003" }).Exceptions.Single().Logistic);
 			Assert.Equal("RHEIN|5", s.Sql("SELECT ABBR_NAME || '|' || (SELECT COUNT(*) FROM BPNRTBM) FROM BPNRTBM WHERE BPN_CODE = 'B0003'"));
 		}
 	}

@@ -15,6 +15,7 @@ namespace UID02119A.Tests
 		[Fact]
 		public void SearchRunsTheStoredQueryWithItsFilterAndKeys()
 		{
+			for (int i = 10; i < 30; i++) s.Sql("INSERT INTO BPNRTBM (BPN_CODE, ABBR_NAME, BPN_NAME01) VALUES ('C00" + i + "', 'X', 'X')");
 			StreamContext objTrans = new StreamContext(ZZGeneral.DbName());
 			objTrans.Writeable = true;
 			UID02119AM objModel = new UID02119AM();
@@ -33,6 +34,10 @@ namespace UID02119A.Tests
 			objSpliter.DecodeBase64 = true;
 			objSpliter.Split();
 			Assert.Equal("B0005", objSpliter["BPN_CODE"]);
+
+			objArgs.Data["V1"] = "";
+			objArgs.Top = 20;
+			Assert.Equal(21, objModel.Search(objArgs, new UID02119AE()).Wxf.Rows.Count);
 
 			objModel.ZZLOGON_ID = "NOBODY";
 			Assert.Equal("NotAccessRight", objModel.Search(objArgs, new UID02119AE()).Exceptions.Single().Logistic);

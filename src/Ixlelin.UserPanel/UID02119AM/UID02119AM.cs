@@ -250,7 +250,7 @@ namespace Ixlelin.UserPanel
 
             QueryRows objClientQuery    = new QueryRows(Trans);
             objClientQuery.CommandText  = objZZQLite.SQLStatement;
-            objClientQuery.Top          = 10;
+            objClientQuery.Top          = objZZSQLStatement.Restrict;
             objClientQuery.Open();
 			
             Wxf objWxf = new Wxf();
@@ -405,6 +405,7 @@ namespace Ixlelin.UserPanel
                     break;
             }
 
+            _DataPermission.TABLE_NAME = "BPNRTBM";
             _DataPermission.AccessCondition(objCondition);
             List<BPNRTBMEntity> objBPNRTBMEntitys = Trans.RetrieveEntitys<BPNRTBMEntity>(objRetrieveEntity);
             ZZTrace.Debug(ZFILE_NAME, "...123456..." + "[" + objBPNRTBMEntitys.Count);
@@ -648,6 +649,7 @@ namespace Ixlelin.UserPanel
 			objRetrieveEntity = new CriteriaRetrieve(typeof(BPNRTBMEntity));
 			objCondition = objRetrieveEntity.NewCondition();
 			objCondition.Equals("BPN_CODE", _Entity.BPN_CODE); 
+            _DataPermission.TABLE_NAME = "BPNRTBM";
             _DataPermission.DeleteCondition(objCondition);
 			EntityObject objEntityObject = Trans.RetrieveEntity(objRetrieveEntity);
 
