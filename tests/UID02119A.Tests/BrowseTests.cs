@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Web;
 using Ixlelin.Framework.Util;
 using Xunit;
 
@@ -95,6 +96,9 @@ namespace UID02119A.Tests
 		public void OpensThePartnerOfTheLink()
 		{
 			Assert.Equal("B0003", Code(s.Open("ZZLiveBlock=DEMO&lnk_BPNRTBM_BPN_CODE=B0003")));
+			string page = s.Open("ZZLiveBlock=DEMO&ZZEventArgs=RETRIEVE%3BLOOKUP&Txt_Quick_Search=B0004");
+			Assert.Equal("B0004", Code(page));
+			Assert.Equal("BPN_CODE", HttpUtility.ParseQueryString(Screen.Value(page, "ZZPanels"))["UID02119A.column"]);
 		}
 
 		[Fact]

@@ -67,6 +67,10 @@ namespace UID02119A.Tests
 			Assert.Equal("VIEW", Screen.Value(page, "ZZVIEW_STATUS_CODE"));
 			Assert.Equal("SAKURA KK|EURO|ADMIN", s.Sql("SELECT ABBR_NAME || '|' || REGN_CODE || '|' || ZCHG_USER FROM BPNRTBM WHERE BPN_CODE = 'B0002'"));
 			Assert.Contains("<span id=\"Txt_BPNRTBM_UZCHG_USER\">ADMIN</span>", page);
+			s.Sql("CREATE TRIGGER LOCKED BEFORE UPDATE ON BPNRTBM BEGIN SELECT RAISE(ABORT, 'partner is locked'); END");
+			page = s.Click(s.Click(page, "EDIT"), "SAVEU", "Txt_BPNRTBM_ABBR_NAME=SAKURA");
+			Assert.StartsWith("Business partners: the request failed (", Screen.Messages(page).Single());
+			Assert.Equal("UPDATE", Screen.Value(page, "ZZVIEW_STATUS_CODE"));
 		}
 
 		[Fact]

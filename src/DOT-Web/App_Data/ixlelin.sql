@@ -97,4 +97,4 @@ INSERT INTO ZZCAPTION VALUES ('UID02119A', 'lbl_UID02119A', 'Business partners')
 	('UID02119A', 'NotAccessRight', 'you have no right to open this screen'),
 	('UID02119A', 'NotAddnewRight', 'you have no right to add'),
 	('UID02119A', 'NotUpdateRight', 'you have no right to edit'),
-	('UID02119A', 'NotDeleteRight', 'you have no right to delete');
+	('UID02119A', 'NotDeleteRight', 'you have no right to delete'), ('UID02119A', 'SystemError', 'the request failed');

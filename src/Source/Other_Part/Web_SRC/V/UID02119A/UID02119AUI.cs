@@ -84,7 +84,7 @@ namespace Ixlelin.UserPanel
                     this._XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "BPN_CODE";
 
                     this._UID02119AV.ZZPanels["UID02119A", "lookup"] = this._UID02119AV.ZZLookup;
-                    this._UID02119AV.ZZPanels["UID02119A", "column"] = this._UID02119AV.ZZLookup;
+                    this._UID02119AV.ZZPanels["UID02119A", "column"] = "BPN_CODE";
                 }
             }
             else if (cDefined_Code == "PICKUP")
@@ -288,6 +288,7 @@ namespace Ixlelin.UserPanel
             }
             catch (Exception e)
             {
+                this._UID02119AV.Exceptions.Add(new Dot.StreamObject.LogisticException("UID02119A", "SystemError", e.Message));
                 Dot.StreamObject.ZZTrace.Error(ZFILE_NAME, e);
 
                 try { base.Trans.RollBack(); }
