@@ -261,7 +261,6 @@ namespace Ixlelin.UserPanel
             }
             objWxf.XDeclareFinal();   
             
-            AttributeMapping objAttributeMapping;
             ZZCOLUMN objColumn = new ZZCOLUMN();
             objColumn.Trans = Trans;
             String Pkdata;
@@ -272,9 +271,8 @@ namespace Ixlelin.UserPanel
                 Pkdata = "";
                 objWxf.AddNew();
                 index = 0;
-                foreach(AttributeMapping objAttMap in objZZQLite.AttributeMappings)
+                foreach(AttributeMapping objAttributeMapping in objZZQLite.AttributeMappings)
                 {
-                    objAttributeMapping = objAttMap;
                     data = objClientQuery[index];
                     objWxf[objAttributeMapping.Name] = data;
                     objColumn.getDefault(objAttributeMapping.TableName, objAttributeMapping.ColumnName);
@@ -298,8 +296,6 @@ namespace Ixlelin.UserPanel
 		#region BusinessLogic - Retrieves
         public UID02119AE Retrieves(XEventArgs objEventArgs, UID02119AE _Entity)
         {  
-            List<UID02119AE> _ProcessedEntitys = new List<UID02119AE>();
-
             if (!_DocsPermission.AccessRight("UID02119A", ZZLOGON_ID, "ACCESS"))
             {
                 _Entity.Exceptions.Add(new LogisticException("UID02119A", "NotAccessRight", ""));
@@ -313,7 +309,6 @@ namespace Ixlelin.UserPanel
             bool ZZOrderByAsc = _Setting.getBoolean("ZZOrderByAsc", "YES");
             string Columns;
             string LOOKUP_DATA;
-            string SearchColumns;
             switch(objEventArgs.UDEF_CODE)
             {
                 case "FIRST" :
@@ -375,16 +370,15 @@ namespace Ixlelin.UserPanel
                         {
                             continue;
                         }
-                        SearchColumns = Column;
                         if (objEventArgs.Data.Count > 1)
                         {
                             Condition objConditionA;
                             objConditionA = objCondition.NewCondition();
-                            objConditionA.Expression(SearchColumns, LOOKUP_DATA);
+                            objConditionA.Expression(Column, LOOKUP_DATA);
                         }
                         else
                         {
-                            objCondition.Expression(SearchColumns, LOOKUP_DATA);
+                            objCondition.Expression(Column, LOOKUP_DATA);
                         }
                     }
                     objRetrieveEntity.OrderBy("BPN_CODE", ZZOrderByAsc);
@@ -675,7 +669,7 @@ namespace Ixlelin.UserPanel
         #endregion
 		
         #region BusinessLogic - UserDefine
-        public UID02119AE UserDefine(XEventArgs cMethod, UID02119AE _Entity)
+        public UID02119AE UserDefine(XEventArgs objEventArgs, UID02119AE _Entity)
         {   
 
 			return _Entity;
