@@ -53,23 +53,23 @@ namespace Ixlelin.UserPanel
                     {
                         string cDefaultLookupColumnName = "";
 
-                        cDefaultLookupColumnName += ";" + "BPNRTBM.BPN_CODE" + "";
-                        cDefaultLookupColumnName += ";" + "BPNRTBM.COMP_CODE" + "";
-                        cDefaultLookupColumnName += ";" + "BPNRTBM.ABBR_NAME" + "";
-                        cDefaultLookupColumnName += ";" + "BPNRTBM.ALIAS_NAME" + "";
-                        cDefaultLookupColumnName += ";" + "BPNRTBM.BPN_NAME01" + "";
+                        cDefaultLookupColumnName += ";BPNRTBM.BPN_CODE";
+                        cDefaultLookupColumnName += ";BPNRTBM.COMP_CODE";
+                        cDefaultLookupColumnName += ";BPNRTBM.ABBR_NAME";
+                        cDefaultLookupColumnName += ";BPNRTBM.ALIAS_NAME";
+                        cDefaultLookupColumnName += ";BPNRTBM.BPN_NAME01";
 
-                        cDefaultLookupColumnName += ";" + "BPNRTBM.BPN_ADR01" + "";
-                        cDefaultLookupColumnName += ";" + "BPNRTBM.BPN_ADR02" + "";
-                        cDefaultLookupColumnName += ";" + "BPNRTBM.BPN_ADR03" + "";
-                        cDefaultLookupColumnName += ";" + "BPNRTBM.BPN_ADR04" + "";
-                        cDefaultLookupColumnName += ";" + "BPNRTBM.BPN_CONT" + "";
+                        cDefaultLookupColumnName += ";BPNRTBM.BPN_ADR01";
+                        cDefaultLookupColumnName += ";BPNRTBM.BPN_ADR02";
+                        cDefaultLookupColumnName += ";BPNRTBM.BPN_ADR03";
+                        cDefaultLookupColumnName += ";BPNRTBM.BPN_ADR04";
+                        cDefaultLookupColumnName += ";BPNRTBM.BPN_CONT";
 
-                        cDefaultLookupColumnName += ";" + "BPNRTBM.BPN_TEL" + "";
-                        cDefaultLookupColumnName += ";" + "BPNRTBM.CUS_FAX" + "";
-                        cDefaultLookupColumnName += ";" + "BPNRTBM.DELY_CODE" + "";
-                        cDefaultLookupColumnName += ";" + "BPNRTBM.CTRY_CODE" + "";
-                        cDefaultLookupColumnName += ";" + "BPNRTBM.REGN_CODE" + "";
+                        cDefaultLookupColumnName += ";BPNRTBM.BPN_TEL";
+                        cDefaultLookupColumnName += ";BPNRTBM.CUS_FAX";
+                        cDefaultLookupColumnName += ";BPNRTBM.DELY_CODE";
+                        cDefaultLookupColumnName += ";BPNRTBM.CTRY_CODE";
+                        cDefaultLookupColumnName += ";BPNRTBM.REGN_CODE";
    
                         this._XEventArgs.Data["LOOKUP_DATA"] = this._UID02119AV.ZZLookup;
                         this._XEventArgs.Data["LOOKUP_COLUMN_NAME"] = cDefaultLookupColumnName;
