@@ -686,28 +686,28 @@ namespace Ixlelin.UserPanel
 			
 			if (_WebCellsPanel.USQL_CODE != "") {
 				if (_WebOption.Text != "" && _WebLookup.Text != "") {
-						string	lookup_BPN_CODE	= "";
-						lookup_BPN_CODE	+= ";BPNRTBM.BPN_CODE";
-						lookup_BPN_CODE	+= ";BPNRTBM.COMP_CODE";
-						lookup_BPN_CODE	+= ";BPNRTBM.ABBR_NAME";
-						lookup_BPN_CODE	+= ";BPNRTBM.ALIAS_NAME";
-						lookup_BPN_CODE	+= ";BPNRTBM.BPN_NAME01";
-						lookup_BPN_CODE	+= ";BPNRTBM.BPN_ADR01";
-						lookup_BPN_CODE	+= ";BPNRTBM.BPN_ADR02";
-						lookup_BPN_CODE	+= ";BPNRTBM.BPN_ADR03";
-						lookup_BPN_CODE	+= ";BPNRTBM.BPN_ADR04";
-						lookup_BPN_CODE	+= ";BPNRTBM.BPN_CONT";
-						lookup_BPN_CODE	+= ";BPNRTBM.BPN_TEL";
-						lookup_BPN_CODE	+= ";BPNRTBM.CUS_FAX";
-						lookup_BPN_CODE	+= ";BPNRTBM.DELY_CODE";
-						lookup_BPN_CODE	+= ";BPNRTBM.CTRY_CODE";
-						lookup_BPN_CODE	+= ";BPNRTBM.REGN_CODE";
+						string	cDefaultLookupColumnName	= "";
+						cDefaultLookupColumnName	+= ";BPNRTBM.BPN_CODE";
+						cDefaultLookupColumnName	+= ";BPNRTBM.COMP_CODE";
+						cDefaultLookupColumnName	+= ";BPNRTBM.ABBR_NAME";
+						cDefaultLookupColumnName	+= ";BPNRTBM.ALIAS_NAME";
+						cDefaultLookupColumnName	+= ";BPNRTBM.BPN_NAME01";
+						cDefaultLookupColumnName	+= ";BPNRTBM.BPN_ADR01";
+						cDefaultLookupColumnName	+= ";BPNRTBM.BPN_ADR02";
+						cDefaultLookupColumnName	+= ";BPNRTBM.BPN_ADR03";
+						cDefaultLookupColumnName	+= ";BPNRTBM.BPN_ADR04";
+						cDefaultLookupColumnName	+= ";BPNRTBM.BPN_CONT";
+						cDefaultLookupColumnName	+= ";BPNRTBM.BPN_TEL";
+						cDefaultLookupColumnName	+= ";BPNRTBM.CUS_FAX";
+						cDefaultLookupColumnName	+= ";BPNRTBM.DELY_CODE";
+						cDefaultLookupColumnName	+= ";BPNRTBM.CTRY_CODE";
+						cDefaultLookupColumnName	+= ";BPNRTBM.REGN_CODE";
 ZZTrace.Error(ZFILE_NAME, "lookup_xxxxxx"+_WebOption.Text);						
 						if (_WebOption.Text.IndexOf(";") >= 0) {
 							_WebCellsPanel.AddXWhereClause("ZZLOOKUP_ANY_COLUMN", _WebOption.Text, _WebLookup.Text);
 						} else
 						if (_WebOption.Text == "ZZLOOKUP_ANY_COLUMN") {
-							_WebCellsPanel.AddXWhereClause("ZZLOOKUP_ANY_COLUMN", lookup_BPN_CODE, _WebLookup.Text);
+							_WebCellsPanel.AddXWhereClause("ZZLOOKUP_ANY_COLUMN", cDefaultLookupColumnName, _WebLookup.Text);
 						} else {
 							_WebCellsPanel.AddXWhereClause("",_WebOption.Text, _WebLookup.Text);
 						}
